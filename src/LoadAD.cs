@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class LoadAD : MonoBehaviour {
+
+    //声明需插入广告的场景名数组
+    public string[] loadAdSceneNames;
+
+    void Start()
+    {
+        this.Invoke("LoadAd", 0.5f);
+    }
+
+    void LoadAd()
+    { 
+        //判断需插入广告的场景
+        for (int i = 0; i < loadAdSceneNames.Length; i++)
+        {
+            if (ChangeScene.lastSceneName == loadAdSceneNames[i])
+            {
+                Debug.Log("插入广告");
+            }
+        }
+
+		if (ChangeScene.lastSceneName == "LevelSelect" && Loading.loadName == "ingame") {
+			Debug.Log("插入广告");
+		}
+    }
+}

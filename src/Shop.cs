@@ -1,0 +1,54 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+using DarkTonic.MasterAudio;
+
+public class Shop : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    public void Back()
+    {
+        // Coming from the garage also passes through the loading scene; StartChange runs
+        // afterwards in every case.
+        if (ChangeScene.lastSceneName == "Garage")
+        {
+            Loading.LoadScene(ChangeScene.lastSceneName, "Loading");
+        }
+        ChangeScene.StartChange(ChangeScene.lastSceneName, 2);
+    }
+
+    void OnBuy1()
+    {
+    }
+
+    void OnBuy2()
+    {
+    }
+
+
+    void OnBuy3()
+    {
+    }
+
+    void OnBuy4()
+    {
+    }
+
+    void OnBuy5()
+    {
+    }
+
+    void OnBuy6()
+    {
+    }
+
+    public void GetVideoRew(int count)
+    {
+        // Adds count unchecked, then plays the purchase sound.
+        Main.Sington().GetUserData().money += count;
+        MasterAudio.PlaySound("Buy");
+    }
+}
