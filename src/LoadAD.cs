@@ -17,12 +17,12 @@ public class LoadAD : MonoBehaviour {
         {
             if (ChangeScene.lastSceneName == loadAdSceneNames[i])
             {
-                Debug.Log("插入广告");
+                ZallalinSDK.Instance().ShowInterstisialAdmob(string.Empty);
             }
         }
 
 		if (ChangeScene.lastSceneName == "LevelSelect" && Loading.loadName == "ingame") {
-			Debug.Log("插入广告");
+			ZallalinSDK.Instance().ShowInterstisialAdmob(string.Empty);
 		}
     }
 }

@@ -11,13 +11,16 @@ public class Shop : MonoBehaviour
 
     public void Back()
     {
-        // Coming from the garage also passes through the loading scene; StartChange runs
-        // afterwards in every case.
+        // Coming from the garage passes through the loading scene; any other scene is changed to
+        // directly.
         if (ChangeScene.lastSceneName == "Garage")
         {
             Loading.LoadScene(ChangeScene.lastSceneName, "Loading");
         }
-        ChangeScene.StartChange(ChangeScene.lastSceneName, 2);
+        else
+        {
+            ChangeScene.StartChange(ChangeScene.lastSceneName, 2);
+        }
     }
 
     void OnBuy1()

@@ -54,16 +54,26 @@ public class VideoAdHandler : MonoBehaviour {
 	public void ShowAdvertisement(System.Action cb)
 	{
 		callBack = cb;
+		Advertisement.Show("rewardedVideo", new ShowOptions { resultCallback = OnVideoResult });
 	}
 
 	public void ShowAdvertisement(System.Action cb,System.Action failed)
 	{
-		callBack = cb;
 		failedCallBack = failed;
+		ShowAdvertisement(cb);
+	}
+
+	void OnVideoResult(ShowResult result)
+	{
+		if (result == ShowResult.Finished)
+			OnVideoCompleted();
+		else if (result == ShowResult.Failed)
+			OnVideoFailed();
 	}
 
 	void OnVideoCompleted()
 	{
+		callBack();
 	}
 
 	void OnVideoFailed()

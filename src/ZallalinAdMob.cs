@@ -53,6 +53,10 @@ public class ZallalinAdMob : ZallalinComponent
                 isbanneron = true;
             }
         }
+        else
+        {
+            ZallalinSDK.Instance().ShowInterstisialAdmob(AdMobId);
+        }
     }
     void OnDestroy()
     {

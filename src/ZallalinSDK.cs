@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Advertisements;
 
 public class ZallalinSDK : MonoBehaviour
 {
@@ -67,8 +68,7 @@ public class ZallalinSDK : MonoBehaviour
 
     void InitBill()
     {
-       
-		
+        Unibiller.onPurchaseCompleted += id => OnBuy();
     }
 
     public void BillItem(ZallalinComponent target,string id)
@@ -149,10 +149,15 @@ public class ZallalinSDK : MonoBehaviour
 
     public void change_priority(int num)
     {
+        AdsHandler.Priority_Ad = num;
     }
 
     void InitAd()
     {
+        Advertisement.Initialize(vg_interstitial.unityAdsid);
+        isAdmobBannerOpen = PlayerPrefs.GetInt("IsZallalinSDKBannerOpen", 1) == 1;
+        isAdmobInterstitialOpen = PlayerPrefs.GetInt("IsZallalinSDKInterstitialOpen", 1) == 1;
+        isHouseadOpen = PlayerPrefs.GetInt("IsZallalinSDKHouseAdOpen", 1) == 1;
     }
 
     void OnReceiveAdInterstitial()
