@@ -71,7 +71,6 @@ static class Program
         handler.TimeTables.Add(new RatemeTimeTable { Name = "Game", ShowAfterCount = 3 });
         handler.Prefab = prompt;
         handler.OnShow.AddListener(levels.OnShowRateMe);
-        levels.oldShowAgainTime = 0;
 
         new GameObject("MoreGames").AddComponent<MoreGamesManager>().publisher = "Example Studio";
 

@@ -35,6 +35,7 @@ public class VideoAdHandler : MonoBehaviour {
 				if(PlayerPrefs.GetInt("RewardVideoReward") == 3)
 				{
 					PlayerPrefs.SetInt("Inventory_"+ PlayerPrefs.GetInt("TempInventoryID") + "_Unlocked",1) ;
+					PlayerPrefs.SetInt("RewardVideoReward" , 0); 
 				}
 				
 				// The video was played completely without any interruptions

@@ -30,7 +30,6 @@ public class SceneTests : PlayerTest
             handler.TimeTables.Add(new RatemeTimeTable { Name = "Game", ShowAfterCount = 3 });
             handler.Prefab = prompt;
             handler.OnShow.AddListener(levels.OnShowRateMe);
-            levels.oldShowAgainTime = 0;
         };
         Application.LoadLevel("Cover");
         Host.Frame();
@@ -57,7 +56,10 @@ public class SceneTests : PlayerTest
         Assert.Equal(0, LoadGameShowsPrompt(3));
         Host.Quit();
         RatemeScenes(1);
-        Host.Frame(1800);
+        Host.Frame(900);
+        Host.Quit();
+        RatemeScenes(1);
+        Host.Frame(900);
         Assert.Equal(1, LoadGameShowsPrompt(3));
     }
 
@@ -95,7 +97,6 @@ public class SceneTests : PlayerTest
         Assert.Equal(5, RatemeHandler.Instance.ShowAgainTime);
         levels.CompleteLevel("3");
         Assert.Equal(0, RatemeHandler.Instance.ShowAgainTime);
-        RatemeHandler.Instance.ShowAgainTime = 5;
         demo.ShowRateme();
         levels.CompleteLevel("4");
         Assert.Equal(5, RatemeHandler.Instance.ShowAgainTime);

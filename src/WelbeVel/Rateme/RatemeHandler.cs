@@ -181,7 +181,7 @@ namespace WelbeVel.Rateme
         void OnApplicationQuit()
         {
             if(UseGameTime)
-                PlayerPrefs.SetFloat("timeroffset",Time.time);
+                PlayerPrefs.SetFloat("timeroffset",Time.time+offset);
         }
 
 

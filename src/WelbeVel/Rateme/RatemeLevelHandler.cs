@@ -93,14 +93,17 @@ namespace WelbeVel.Rateme
 			{
                 // Reached when completed ids exceed the baseline by the interval and fewer than
                 // showRatemeCountLimit prompts were counted. With 4 baseline ids and an interval
-                // of 3, this needs 7. A negative ShowAgainTime lets any non-negative elapsed time
-                // pass. Otherwise the current ShowAgainTime is captured, but only while
-                // oldShowAgainTime is still negative.
-                RatemeHandler.Instance.ShowAgainTime = oldShowAgainTime;
+                // of 3, this needs 7. The prompt may then show at once; the saved time comes back
+                // once the condition no longer holds.
+                if (oldShowAgainTime < 0)
+                    oldShowAgainTime = RatemeHandler.Instance.ShowAgainTime;
+                RatemeHandler.Instance.ShowAgainTime = 0;
 			}
             else if (oldShowAgainTime < 0)
 				//Save old time before modification
 				oldShowAgainTime = RatemeHandler.Instance.ShowAgainTime;
+            else
+                RatemeHandler.Instance.ShowAgainTime = oldShowAgainTime;
 		}
 
 		public void OnDestroy()
