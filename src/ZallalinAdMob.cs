@@ -27,9 +27,9 @@ public class ZallalinAdMob : ZallalinComponent
         }
         if (showCount.Length > 0)
         {
-            int timse = PlayerPrefs.GetInt(AdMobId + saveKey + "Timse", 0);
+            int times = PlayerPrefs.GetInt(AdMobId + saveKey + "Timse", 0);
             int index = PlayerPrefs.GetInt(AdMobId + saveKey + "Index", 0);
-            if (timse >= showCount[index])
+            if (times >= showCount[index])
             {
                 PlayerPrefs.SetInt(AdMobId + saveKey + "Timse", 0);
                 if (showCount.Length > index + 1)
@@ -39,8 +39,8 @@ public class ZallalinAdMob : ZallalinComponent
             }
             else
             {
-                timse++;
-                PlayerPrefs.SetInt(AdMobId + saveKey + "Timse", timse);
+                times++;
+                PlayerPrefs.SetInt(AdMobId + saveKey + "Timse", times);
                 return;
             }
         }

@@ -23,9 +23,9 @@ public class houseadnew : ZallalinComponent
         }
         if (showCount.Length > 0)
         {
-            int timse = PlayerPrefs.GetInt(bannerid + saveKey + "Timse", 0);
+            int times = PlayerPrefs.GetInt(bannerid + saveKey + "Timse", 0);
             int index = PlayerPrefs.GetInt(bannerid + saveKey + "Index", 0);
-            if (timse >= showCount[index])
+            if (times >= showCount[index])
             {
                 PlayerPrefs.SetInt(bannerid + saveKey + "Timse", 0);
                 if (showCount.Length > index + 1)
@@ -35,8 +35,8 @@ public class houseadnew : ZallalinComponent
             }
             else
             {
-                timse++;
-                PlayerPrefs.SetInt(bannerid + saveKey + "Timse", timse);
+                times++;
+                PlayerPrefs.SetInt(bannerid + saveKey + "Timse", times);
                 transform.localScale = Vector3.zero;
                 return;
             }
