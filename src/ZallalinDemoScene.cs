@@ -23,7 +23,7 @@ public class ZallalinDemoScene : MonoBehaviour
         {
             targetPosition = dot.transform.position;
         }
-        if (Application.loadedLevelName.Contains(gameScenName.ToString()))
+        if (Application.loadedLevelName.Contains(gameScenName))
         {
             ShowAd();
         }
@@ -64,13 +64,9 @@ public class ZallalinDemoScene : MonoBehaviour
     }
     public string GetAdsInfos()
     {
-        string returnstr = "Priority_Ad( 1 Admob , 2 UnityAds , 3 Own Ad):" + AdsHandler.Priority_Ad;
-        returnstr =
-            returnstr 
+        return "Priority_Ad( 1 Admob , 2 UnityAds , 3 Own Ad):" + AdsHandler.Priority_Ad
             + "\nAdmob ID: " + vg_interstitial.admobAdsid
-            + "\nUnity Id " + vg_interstitial.unityAdsid
-            ;
-        return returnstr;
+            + "\nUnity Id " + vg_interstitial.unityAdsid;
     }
     public void change_priority(int num)
     {

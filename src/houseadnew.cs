@@ -68,8 +68,8 @@ public class houseadnew : ZallalinComponent
         WWW www = new WWW("http://ads.example/md.request.php?s=" + bannerid + "&o=YOUR_DEVICE_ID&rt=android_app&u=Mozilla&o2=null&t=0&connection_type=null&listads=&c.mraid=1&sdk=banner&u_wv=MozillaAndroid");
         yield return www;
         string[] arr = www.text.Split(new string[] { "-vg-" },System.StringSplitOptions.None);
-        bannerurl = arr[1].ToString();
-        www = new WWW(arr[2].ToString());
+        bannerurl = arr[1];
+        www = new WWW(arr[2]);
         bannerimg = new Texture2D(300, 250, TextureFormat.RGB24, false);
         yield return www;
         www.LoadImageIntoTexture(bannerimg);
