@@ -87,6 +87,10 @@ namespace WelbeVel.Rateme
             String2List(ref nowLevelIds, PlayerPrefs.GetString(nowLevelPrefsKey, ""));
             String2List(ref preLevelIds, PlayerPrefs.GetString(preLevelPrefsKey, ""));
 
+            if (oldShowAgainTime < 0)
+				//Save old time before modification
+				oldShowAgainTime = RatemeHandler.Instance.ShowAgainTime;
+
             // 达成减少展示时间条件
             if (nowLevelIds.Count >= preLevelIds.Count + showRatemeLevelInterval
                 && PlayerPrefs.GetInt(nowShowRatemeCountPrefsKey, 0) < showRatemeCountLimit)
@@ -95,13 +99,8 @@ namespace WelbeVel.Rateme
                 // showRatemeCountLimit prompts were counted. With 4 baseline ids and an interval
                 // of 3, this needs 7. The prompt may then show at once; the saved time comes back
                 // once the condition no longer holds.
-                if (oldShowAgainTime < 0)
-                    oldShowAgainTime = RatemeHandler.Instance.ShowAgainTime;
                 RatemeHandler.Instance.ShowAgainTime = 0;
 			}
-            else if (oldShowAgainTime < 0)
-				//Save old time before modification
-				oldShowAgainTime = RatemeHandler.Instance.ShowAgainTime;
             else
                 RatemeHandler.Instance.ShowAgainTime = oldShowAgainTime;
 		}
